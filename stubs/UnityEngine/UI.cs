@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine's UI: buttons, images, texts, canvases, the grid layout's settings and
+// the pointer-down event, only as far as the scripts in src/ call them. Not Unity's code.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+
+    public class RectOffset
+    {
+        public int left, top;
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+        readonly List<Action> calls = new List<Action>();
+        public void AddListener(Action call) => calls.Add(call);
+        public void Invoke() { foreach (var call in calls.ToList()) call(); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Button : MonoBehaviour
+    {
+        public Events.UnityEvent onClick = new Events.UnityEvent();
+    }
+
+    public class Image : MonoBehaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public float fillAmount = 1;
+    }
+
+    public class Text : MonoBehaviour
+    {
+        public string text = "";
+    }
+
+    public class GridLayoutGroup : MonoBehaviour
+    {
+        public Vector2 cellSize, spacing;
+        public RectOffset padding = new RectOffset();
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData { }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+}
