@@ -14,6 +14,7 @@ public static class Host
     {
         Application.quitting += () => Environment.Exit(0);
         Scene.Load();
+        Engine.Frame();
         Console.WriteLine(Help);
         for (string line; (line = Console.ReadLine()) != null;) Run(line);
     }

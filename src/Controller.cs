@@ -104,9 +104,9 @@ public class Controller : MonoBehaviour {
 	}
 	void Update () {
 
-		// Checked every frame, so the losing window is rebuilt each frame while reputation stays
-		// at or below zero.
-		if (Reputation <= 0) {
+		// Checked every frame; the losing window is built only while no window is open, so it is
+		// built once and its coroutine lives to read the press.
+		if (Reputation <= 0 && GameObject.FindGameObjectWithTag ("DialogWindowTag") == null) {
 			CreateDialogWindow ("Очень жаль, но вы проиграли! Вас прозвали шарлатаном и никто не хочет к вам ходить. :(", "Выход", () => {
 				Application.Quit ();
 			});
