@@ -124,12 +124,12 @@ public static class Scene
         var voodoo = Make("Voodoo", prefabs);
         var head = voodoo.AddComponent<HeadVoodoo>();
         head.Timer = 15;
-        var doll = Make("VoodooDoll", voodoo, 0, 0.4f, -0.5f);
-        Box(doll, 4.8f, 5.4f);
+        var doll = Make("VoodooDoll", voodoo, 0, 0.3f, -0.5f);
+        Box(doll, 5.6f, 6);
         doll.AddComponent<SpriteRenderer>().sprite = Art("Doll");
 
         var target = Make("Voodu", prefabs);
-        Box(target, 0.6f, 0.6f);
+        Box(target, 0.8f, 0.8f);
         target.AddComponent<SpriteRenderer>().sprite = Art("Voodu");
         target.AddComponent<Animation>();
         target.AddComponent<voodooDestoyObject>();
@@ -140,7 +140,7 @@ public static class Scene
 
         // Targets spawn around each zone, nearer the camera than the doll.
         var names = new[] { "LeftHand", "RightHand", "LeftFoot", "RightFoot", "Boody", "Head" };
-        var places = new[] { -1.7f, 1.2f, 1.7f, 1.2f, -0.6f, -1.5f, 0.6f, -1.5f, 0, 0.4f, 0, 2.4f };
+        var places = new[] { -1.7f, 1.2f, 1.7f, 1.2f, -0.6f, -1.7f, 0.6f, -1.7f, 0, 0.4f, 0, 2.4f };
         head.zoneGen = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
@@ -153,7 +153,7 @@ public static class Scene
 
         // The pin's collider sits at its tip, 0.25 left of and 0.65 below its pivot.
         var pin = Make("Igla", voodoo, 5, -3);
-        Box(pin, 0.6f, 0.6f, -0.25f, -0.65f);
+        Box(pin, 0.8f, 0.8f, -0.25f, -0.65f);
         pin.AddComponent<SpriteRenderer>().sprite = Art("Igla");
         pin.AddComponent<AudioSource>();
         pin.AddComponent<vooduIgla>().iglaObject = stuck;
