@@ -103,7 +103,7 @@ public class PalmTests
             Assert.Equal(line.transform.position.x, line.line.transform.position.x, 2);
             MoveTo(line.finishPosition);
             Run("up");
-            Assert.True(line.complite || line == lines[5]);
+            Assert.True(line.complite);
         }
         Assert.Equal(new Color(0, 1, 0).ToString(), lines[0].GetComponent<SpriteRenderer>().color.ToString());
         Assert.Equal(6, Log.ToString().Split('\n').Count(l => l.Trim() == "Win"));
