@@ -48,7 +48,7 @@ public static class Host
                 int steps = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(x * x + y * y) / 0.25));
                 for (int s = 1; s <= steps; s++)
                 {
-                    Input.mousePosition = ToScreen(from.x + x * s / steps, from.y + y * s / steps);
+                    Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(from.x + x * s / steps, from.y + y * s / steps, 0));
                     Engine.Frame();
                 }
                 break;
@@ -64,13 +64,6 @@ public static class Host
                 Console.WriteLine(Help);
                 break;
         }
-    }
-
-    static Vector3 ToScreen(float x, float y)
-    {
-        var camera = Camera.main;
-        var unit = 2 * camera.orthographicSize / Screen.height;
-        return new Vector3((x - camera.transform.position.x) / unit + Screen.width / 2f, (y - camera.transform.position.y) / unit + Screen.height / 2f, 0);
     }
 
     // Each active object that shows a text, an image or a sprite or has a collider, but for those under a canvas that is off.

@@ -111,6 +111,13 @@ namespace UnityEngine
             return new Vector3(at.x + (pixel.x - Screen.width / 2f) * unit, at.y + (pixel.y - Screen.height / 2f) * unit, at.z);
         }
 
+        public Vector3 WorldToScreenPoint(Vector3 point)
+        {
+            var unit = 2 * orthographicSize / Screen.height;
+            var at = transform.position;
+            return new Vector3((point.x - at.x) / unit + Screen.width / 2f, (point.y - at.y) / unit + Screen.height / 2f, 0);
+        }
+
         public Ray ScreenPointToRay(Vector3 pixel) => new Ray { origin = ScreenToWorldPoint(pixel), direction = new Vector3(0, 0, 1) };
     }
 

@@ -51,12 +51,14 @@ namespace UnityEngine.UI
         // Lays the children out row by row from the screen's top left, as many to a row as fit.
         void Update()
         {
-            float unit = 2 * Camera.main.orthographicSize / Screen.height, stepX = cellSize.x + spacing.x, stepY = cellSize.y + spacing.y;
+            float stepX = cellSize.x + spacing.x, stepY = cellSize.y + spacing.y;
             int columns = Math.Max(1, (int)((Screen.width - 2 * padding.left + spacing.x) / stepX + 0.01f));
             for (int k = 0; k < transform.children.Count; k++)
-                transform.children[k].position = new Vector3(
-                    (padding.left + k % columns * stepX + cellSize.x / 2 - Screen.width / 2f) * unit,
-                    (Screen.height / 2f - padding.top - k / columns * stepY - cellSize.y / 2) * unit, 0);
+            {
+                var cell = Camera.main.ScreenToWorldPoint(new Vector3(
+                    padding.left + k % columns * stepX + cellSize.x / 2, Screen.height - padding.top - k / columns * stepY - cellSize.y / 2, 0));
+                transform.children[k].position = new Vector3(cell.x, cell.y, 0);
+            }
         }
     }
 }
