@@ -69,7 +69,7 @@ public class HeadOfChiromancy : MonoBehaviour {
 					Debug.Log ("WinAll");
 			} else
 					complite1 = true;
-			if (!timeOn) {
+			if (!timeOn && !compliteChiromancy) {
 					lose ();
 					Debug.Log ("Lose");
 			}

@@ -121,7 +121,7 @@ public class HeadVoodoo : MonoBehaviour
             }
 
             //проигрыш 
-            if ((timeOn == false) || (countOfIgls <= 0) && (compliteVoodo == false))
+            if (((timeOn == false) || (countOfIgls <= 0)) && (compliteVoodo == false))
             {
                 Debug.Log("Lose");
                 lose = true;

@@ -48,7 +48,7 @@ public class vooduIgla : MonoBehaviour
     void Update()
     {
         // Any click uses a pin, on or off a target.
-        if (Input.GetMouseButtonDown(0) && HeadVoodoo.countOfIgls >= 0)
+        if (Input.GetMouseButtonDown(0) && HeadVoodoo.countOfIgls > 0)
         {
             if (mouseOnCircul) {
                 HeadVoodoo.countOfIgls -= 1;
