@@ -138,7 +138,7 @@ public class Controller : MonoBehaviour {
 
 	
 	
-	//Activate 1, 2, 3 situation in arguments FUNCTION
+	//Activate 1, 2, 3 situation in arguments
 	private void ComingOfClient(int Situation)
 	{
 		CountOfClient++;
@@ -158,7 +158,6 @@ public class Controller : MonoBehaviour {
 			break;
 		}
 	}
-	//WORKING FUNCTION
 	private void Speaching(string Speach, mydelegate Method)
 	{
 		SpeachText.text = string.Empty;
@@ -197,14 +196,12 @@ public class Controller : MonoBehaviour {
 		yield return new WaitForSeconds (10.0f/9.0f);
 		Method ();
 	}
-	//WORKING
 	private void ShadowOn()
 	{
 		ShadowAlpha = 0;
 		ShadowIsActive = true;
 		ShadowIsEnded = false;
 	}
-	//WORKING
 	private void ShadowOff()
 	{
 		ShadowAlpha = MaxShadow;
@@ -212,12 +209,10 @@ public class Controller : MonoBehaviour {
 		ShadowIsEnded = false;
 	}
 
-	//WORKING
 	private void MoneyUpdate()
 	{
 		MoneyCount.text = "$ " + Money;
 	}
-	//WORKING
 	private void ReputationUpdate()
 	{
 		if (Reputation > MaxReputation) {
@@ -263,7 +258,6 @@ public class Controller : MonoBehaviour {
 			WORKING=false;
 		});
 	}
-	//WORKING
 	public void Lose()
 	{
 		// The bribe costs twice the client's pay; with less money than that, only the reputation
