@@ -341,7 +341,7 @@ public class Controller : MonoBehaviour {
 			StopAllCoroutines ();
 			Destroy (objs, 0);
 		}
-		GameObject dialogwindow = Instantiate (DialogWindow) as GameObject;
+		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		dialogwindow.GetComponent<DialogWindowController>().text_no = ButtonNoText;
@@ -356,7 +356,7 @@ public class Controller : MonoBehaviour {
 			StopAllCoroutines ();
 			Destroy (objs, 0);
 		}
-		GameObject dialogwindow = Instantiate (DialogWindow) as GameObject;
+		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		dialogwindow.GetComponent<DialogWindowController>().text_no = ButtonNoText;
@@ -371,7 +371,7 @@ public class Controller : MonoBehaviour {
 			StopAllCoroutines ();
 			Destroy (objs, 0);
 		}
-		GameObject dialogwindow = Instantiate (DialogWindow) as GameObject;
+		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		// "CLOSEX" is the marker that tells DialogWindowController to hide the second button.

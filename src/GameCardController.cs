@@ -81,7 +81,7 @@ public class GameCardController : MonoBehaviour {
 		}
 		//Instaniate our prefabs
 		for (int i = 0; i < CountCards; i++) {
-			GameObject obj = Instantiate (Prefab) as GameObject;
+			GameObject obj = Instantiate (Prefab);
 			GameCard staff = obj.GetComponent<GameCard>();
 			staff.Front = Fronts [OMGWTF [i]];
 			staff.Back = Back1;
