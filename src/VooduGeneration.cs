@@ -69,7 +69,7 @@ public class VooduGeneration : MonoBehaviour
                 Vector3 newBoody;
                 // Half-axes 0.75 and 0.9; at x = 0 the y range is ±0.9.
                 newBoody.x = Random.Range(-0.75f, 0.75f);
-                newBoody.y = Random.Range(-Mathf.Sqrt((1 - (newBoody.x * newBoody.x / 0.5625f)) * 0.80999994f), Mathf.Sqrt((1 - (newBoody.x * newBoody.x / 0.5625f)) * 0.80999994f));
+                newBoody.y = Random.Range(-Mathf.Sqrt((1 - (newBoody.x * newBoody.x / 0.5625f)) * (0.9f * 0.9f)), Mathf.Sqrt((1 - (newBoody.x * newBoody.x / 0.5625f)) * (0.9f * 0.9f)));
                 newBoody.z = 0;
                 
                 newBoody = newBoody + transform.position;
@@ -79,7 +79,7 @@ public class VooduGeneration : MonoBehaviour
                 Vector3 newHead;
                 // Half-axes 0.8 and 0.4.
                 newHead.x = Random.Range(-0.8f, 0.8f);
-                newHead.y = Random.Range(-Mathf.Sqrt((1 - (newHead.x * newHead.x / 0.64000005f)) * 0.16000001f), Mathf.Sqrt((1 - (newHead.x * newHead.x / 0.64000005f)) * 0.16000001f));
+                newHead.y = Random.Range(-Mathf.Sqrt((1 - (newHead.x * newHead.x / (0.8f * 0.8f))) * (0.4f * 0.4f)), Mathf.Sqrt((1 - (newHead.x * newHead.x / (0.8f * 0.8f))) * (0.4f * 0.4f)));
                 newHead.z = 0;
                 
                 newHead = newHead + transform.position;
