@@ -25,7 +25,7 @@ public class Controller : MonoBehaviour {
 
 	public GameObject DialogWindow;
 	private GameObject CanvasCard;
-	private GameObject CpeachBacground;
+	private GameObject SpeachBackground;
 	private GameObject CharacterBackground;
 	private Image Shadow;
 	private Image ReputationBar;
@@ -40,7 +40,7 @@ public class Controller : MonoBehaviour {
 
 	public Sprite[] Charachters = new Sprite[10];
 	private int MoneyFromClient;
-	private int ReputationFromCLient;
+	private int ReputationFromClient;
 
 	private int CountOfClient;
 
@@ -54,17 +54,17 @@ public class Controller : MonoBehaviour {
 	private bool WORKING;
 
 	private Button ButtonInviteClient;
-	private int CountClicent;
+	private int NextSituation;
 	// Use this for initialization
 	void Start () {
 		// Clients come in the order 3, 2, 1 (ritual, palm, cards) and then stay on 1; Win
 		// decreases it but never below 1.
-		CountClicent = 3;
+		NextSituation = 3;
 		ButtonInviteClient = GameObject.Find ("ButtonInvuteClient").GetComponent<Button>();
 		// The random delay of 3 to 5 seconds is split by Timer; clicks while a client is being
 		// handled start a coroutine that does nothing because WORKING is already true.
 		ButtonInviteClient.onClick.AddListener(()=>{StartCoroutine(Timer(Random.Range(3f,5f), ()=>{
-			ComingOfClient(CountClicent);
+			ComingOfClient(NextSituation);
 		}));});
 		CharacterBackground = GameObject.Find ("BackgroundWithHero");
 		Audio_unit = GetComponent<AudioSource>();
@@ -76,9 +76,9 @@ public class Controller : MonoBehaviour {
 		ReputationInfo = GameObject.Find ("ReputationInfo").GetComponent<Text>();
 		MoneyCount = GameObject.Find ("MoneyCount").GetComponent<Text>();
 		CanvasCard = GameObject.Find ("CanvasCards");
-		CpeachBacground = GameObject.Find ("SpeachBackground");
+		SpeachBackground = GameObject.Find ("SpeachBackground");
 		CharacterBackground.SetActive (false);
-		CpeachBacground.SetActive (false);
+		SpeachBackground.SetActive (false);
 		ShadowIsActive = false;
 		CanvasCard.SetActive (false);
 
@@ -145,7 +145,7 @@ public class Controller : MonoBehaviour {
 		// Pay grows with each client: the first brings 25, the third 35; reputation gain equals
 		// the client's number.
 		MoneyFromClient = 20 + 5 * CountOfClient;
-		ReputationFromCLient = CountOfClient;
+		ReputationFromClient = CountOfClient;
 		switch (Situation) {
 		case 1:
 			Speaching("Здравствуйте, вы не могли бы погадать мне на картах таро?", ()=>{PlayCards();});
@@ -161,37 +161,37 @@ public class Controller : MonoBehaviour {
 	private void Speaching(string Speach, mydelegate Method)
 	{
 		SpeachText.text = string.Empty;
-		CpeachBacground.SetActive (true);
+		SpeachBackground.SetActive (true);
 		CharacterBackground.SetActive (true);
-		// Sprite index runs 0, 1, 2 as CountClicent goes 3, 2, 1; index 3 is the silhouette shown
+		// Sprite index runs 0, 1, 2 as NextSituation goes 3, 2, 1; index 3 is the silhouette shown
 		// in Timer.
-		CharacterBackground.GetComponent<Image>().sprite = Charachters [3 - CountClicent];
+		CharacterBackground.GetComponent<Image>().sprite = Charachters [3 - NextSituation];
 		Writing=true;
 		StartCoroutine (SpeachTextWriting (Speach, Method));
 	}
-	IEnumerator SpeachTextWriting(string Cpeach, mydelegate Method)
+	IEnumerator SpeachTextWriting(string Speach, mydelegate Method)
 	{
-		for (int i = 0; i < Cpeach.Length; i++) 
+		for (int i = 0; i < Speach.Length; i++) 
 		{
-			char tmp = Cpeach[i];
-			SpeachText.text += tmp;
-			float tmp2;
+			char letter = Speach[i];
+			SpeachText.text += letter;
+			float delay;
 			// Punctuation pauses 0.15 s against 0.05 s for other characters, giving the text a
 			// spoken rhythm.
-			if(tmp == ',' || tmp == '.' || tmp=='!' || tmp=='?')
+			if(letter == ',' || letter == '.' || letter=='!' || letter=='?')
 			{
-				tmp2 = 0.15f;
+				delay = 0.15f;
 			}
 			else{
-				tmp2 = SpeedOfWriting;
+				delay = SpeedOfWriting;
 			}
-			yield return new WaitForSeconds(tmp2);
+			yield return new WaitForSeconds(delay);
 		}
 		Writing = false;
 		// After the text ends, the bubble stays about 0.67 s, then the shadow fades in for about
 		// 1.1 s before the minigame starts.
 		yield return new WaitForSeconds (2.0f/3.0f);
-		CpeachBacground.SetActive (false);
+		SpeachBackground.SetActive (false);
 		ShadowOn ();
 		yield return new WaitForSeconds (10.0f/9.0f);
 		Method ();
@@ -245,15 +245,15 @@ public class Controller : MonoBehaviour {
 			info = "О Великий! Ваши силы не знаю границ!!!";
 			break;
 		}
-		CreateDialogWindow (info + " + " + MoneyFromClient + "$ +" + ReputationFromCLient + " Репутации.", "Спасибо, до свидания!", () => {
+		CreateDialogWindow (info + " + " + MoneyFromClient + "$ +" + ReputationFromClient + " Репутации.", "Спасибо, до свидания!", () => {
 			Money+=MoneyFromClient;
-			Reputation+=ReputationFromCLient;
+			Reputation+=ReputationFromClient;
 			MoneyUpdate();
 			ReputationUpdate();
 			ShadowOff();
 			CharacterBackground.SetActive (false);
-			if (CountClicent > 1) {
-				CountClicent--;
+			if (NextSituation > 1) {
+				NextSituation--;
 			}
 			WORKING=false;
 		});
@@ -285,7 +285,7 @@ public class Controller : MonoBehaviour {
 			},()=>{
 				// Sending the client away costs 1.3 times the reputation that client would have
 				// given, e.g. 3.9 for the third client.
-				Reputation=Reputation-ReputationFromCLient*1.3f;
+				Reputation=Reputation-ReputationFromClient*1.3f;
 				ReputationUpdate();
 				ShadowOff();
 				CharacterBackground.SetActive (false);
@@ -293,7 +293,7 @@ public class Controller : MonoBehaviour {
 			});
 		} else {
 			CreateDialogWindow ("У вас не хватает денег на взятку, теперь он расскажет всем о Вас!", "Выгнать недовльца", () => {
-				Reputation=Reputation-ReputationFromCLient*1.3f;
+				Reputation=Reputation-ReputationFromClient*1.3f;
 				ReputationUpdate();
 				ShadowOff();
 				CharacterBackground.SetActive (false);
@@ -331,89 +331,89 @@ public class Controller : MonoBehaviour {
 
 	#region dialogWindowMethod
 	public delegate void mydelegate();
-	public void CreateDialogWindow (string WindowText, string ButtonYesText, string ButtonNoText, mydelegate TmpDdelegate)
+	public void CreateDialogWindow (string WindowText, string ButtonYesText, string ButtonNoText, mydelegate YesMethod)
 	{
 
-		GameObject objs = GameObject.FindGameObjectWithTag ("DialogWindowTag");
-		if (objs != null) {
+		GameObject openWindow = GameObject.FindGameObjectWithTag ("DialogWindowTag");
+		if (openWindow != null) {
 			// A window already open is replaced; stopping all coroutines also ends any coroutine
 			// waiting on its answer and any running timer or speech.
 			StopAllCoroutines ();
-			Destroy (objs, 0);
+			Destroy (openWindow, 0);
 		}
 		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		dialogwindow.GetComponent<DialogWindowController>().text_no = ButtonNoText;
-		StartCoroutine(CoroutineForDialogWindow(dialogwindow, TmpDdelegate));
+		StartCoroutine(CoroutineForDialogWindow(dialogwindow, YesMethod));
 	}
 	
-	public void CreateDialogWindow (string WindowText, string ButtonYesText, string ButtonNoText, mydelegate TmpDdelegate, mydelegate TmpDdelegate2)
+	public void CreateDialogWindow (string WindowText, string ButtonYesText, string ButtonNoText, mydelegate YesMethod, mydelegate NoMethod)
 	{
 		
-		GameObject objs = GameObject.FindGameObjectWithTag ("DialogWindowTag");
-		if (objs != null) {
+		GameObject openWindow = GameObject.FindGameObjectWithTag ("DialogWindowTag");
+		if (openWindow != null) {
 			StopAllCoroutines ();
-			Destroy (objs, 0);
+			Destroy (openWindow, 0);
 		}
 		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		dialogwindow.GetComponent<DialogWindowController>().text_no = ButtonNoText;
-		StartCoroutine(CoroutineForDialogWindow(dialogwindow, TmpDdelegate, TmpDdelegate2));
+		StartCoroutine(CoroutineForDialogWindow(dialogwindow, YesMethod, NoMethod));
 	}
 
-	public void CreateDialogWindow (string WindowText, string ButtonYesText, mydelegate TmpDdelegate)
+	public void CreateDialogWindow (string WindowText, string ButtonYesText, mydelegate YesMethod)
 	{
 		
-		GameObject objs = GameObject.FindGameObjectWithTag ("DialogWindowTag");
-		if (objs != null) {
+		GameObject openWindow = GameObject.FindGameObjectWithTag ("DialogWindowTag");
+		if (openWindow != null) {
 			StopAllCoroutines ();
-			Destroy (objs, 0);
+			Destroy (openWindow, 0);
 		}
 		GameObject dialogwindow = Instantiate (DialogWindow);
 		dialogwindow.GetComponent<DialogWindowController>().info = WindowText;
 		dialogwindow.GetComponent<DialogWindowController>().text_yes = ButtonYesText;
 		// "CLOSEX" is the marker that tells DialogWindowController to hide the second button.
 		dialogwindow.GetComponent<DialogWindowController>().text_no = "CLOSEX";
-		StartCoroutine(CoroutineForDialogWindow(dialogwindow, TmpDdelegate));
+		StartCoroutine(CoroutineForDialogWindow(dialogwindow, YesMethod));
 	}
 	
-	IEnumerator CoroutineForDialogWindow(GameObject objs, mydelegate tmpdelegate)
+	IEnumerator CoroutineForDialogWindow(GameObject dialogwindow, mydelegate YesMethod)
 	{
 		// Polls each frame until a button sets answer to 1 or 2.
-		while (objs.GetComponent<DialogWindowController>().answer == 0) {
+		while (dialogwindow.GetComponent<DialogWindowController>().answer == 0) {
 			yield return null;
 		}
 		
-		if (objs.GetComponent<DialogWindowController>().answer == 1) {
+		if (dialogwindow.GetComponent<DialogWindowController>().answer == 1) {
 			
-			tmpdelegate ();
+			YesMethod ();
 			
 		}
 		
-		if (objs.GetComponent<DialogWindowController>().answer == 2) {
+		if (dialogwindow.GetComponent<DialogWindowController>().answer == 2) {
 			Debug.Log("Отменено");
 		}
-		Destroy (objs, 0);
+		Destroy (dialogwindow, 0);
 	}
 	
-	IEnumerator CoroutineForDialogWindow(GameObject objs, mydelegate tmpdelegate, mydelegate tmpdelegate2)
+	IEnumerator CoroutineForDialogWindow(GameObject dialogwindow, mydelegate YesMethod, mydelegate NoMethod)
 	{
-		while (objs.GetComponent<DialogWindowController>().answer == 0) {
+		while (dialogwindow.GetComponent<DialogWindowController>().answer == 0) {
 			yield return null;
 		}
 		
-		if (objs.GetComponent<DialogWindowController>().answer == 1) {
+		if (dialogwindow.GetComponent<DialogWindowController>().answer == 1) {
 			
-			tmpdelegate ();
+			YesMethod ();
 			
 		}
 		
-		if (objs.GetComponent<DialogWindowController>().answer == 2) {
-			tmpdelegate2 ();
+		if (dialogwindow.GetComponent<DialogWindowController>().answer == 2) {
+			NoMethod ();
 		}
-		Destroy (objs, 0);
+		Destroy (dialogwindow, 0);
 	}
 
 	#endregion
