@@ -34,7 +34,7 @@ public class GameCardController : MonoBehaviour {
 	private GameObject FirstOpenGO;
 
 	//array type from Fronts index
-	private int[] OMGWTF = new int[CountCards + 1];
+	private int[] CardTypes = new int[CountCards + 1];
 
 	//array of gameobjects for man
 	private GameObject[] GameCards = new GameObject[CountCards + 1];
@@ -43,12 +43,12 @@ public class GameCardController : MonoBehaviour {
 	private Image Card;
 
 	//startonTimer
-	private float Times;
+	private float TimeLeft;
 	private float MaxTime;
 
 	public void Play () {
 		MaxTime = 30;
-		Times = MaxTime;
+		TimeLeft = MaxTime;
 		// Sizes are based on screen height: six columns with five gaps and three rows with two
 		// gaps, centred by the padding.
 		GetComponent<GridLayoutGroup> ().cellSize = new Vector2 (Screen.height/5.647f,Screen.height/5.647f * 1.6f);
@@ -67,26 +67,26 @@ public class GameCardController : MonoBehaviour {
 		for (int i = 0; i < CountCards; i+=2) {
 			// Cards are filled two at a time with the same type, so every type appears an even
 			// number of times and all cards can be paired.
-			int tmp = Random.Range (0, CardsSize);
-			OMGWTF [i] = tmp;
-			OMGWTF [i + 1] = tmp;
+			int type = Random.Range (0, CardsSize);
+			CardTypes [i] = type;
+			CardTypes [i + 1] = type;
 		}
 		// Twenty random swaps; a swap with a == b leaves the order unchanged.
 		for (int i = 0; i < 20; i++) {
 			int a = Random.Range (0, CountCards);
 			int b = Random.Range (0, CountCards);
-			int tmp = OMGWTF [a];
-			OMGWTF [a] = OMGWTF [b];
-			OMGWTF [b] = tmp;
+			int tmp = CardTypes [a];
+			CardTypes [a] = CardTypes [b];
+			CardTypes [b] = tmp;
 		}
 		//Instaniate our prefabs
 		for (int i = 0; i < CountCards; i++) {
 			GameObject obj = Instantiate (Prefab);
-			GameCard staff = obj.GetComponent<GameCard>();
-			staff.Front = Fronts [OMGWTF [i]];
-			staff.Back = Back1;
-			staff.Id = i;
-			staff.Number = OMGWTF[i];
+			GameCard card = obj.GetComponent<GameCard>();
+			card.Front = Fronts [CardTypes [i]];
+			card.Back = Back1;
+			card.Id = i;
+			card.Number = CardTypes[i];
 			obj.transform.parent = CardsFrame.transform;
 			GameCards [i] = obj;
 		}
@@ -147,10 +147,10 @@ public class GameCardController : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if (Times > 0) {
-			Times-=Time.deltaTime;
-			GameObject.Find("CardClockTop").GetComponent<Image>().fillAmount = Times/MaxTime;
-			GameObject.Find("CardClockBot").GetComponent<Image>().fillAmount = 1-Times/MaxTime;
+		if (TimeLeft > 0) {
+			TimeLeft-=Time.deltaTime;
+			GameObject.Find("CardClockTop").GetComponent<Image>().fillAmount = TimeLeft/MaxTime;
+			GameObject.Find("CardClockBot").GetComponent<Image>().fillAmount = 1-TimeLeft/MaxTime;
 		}
 		else {
 			// Runs every frame once time is up, which reports another loss each frame while this
