@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class HeadOfChiromancy : MonoBehaviour {
 	public GameObject[] line;
 	private bool compliteChiromancy;
-	private bool complite1;
+	private bool allLinesDone;
 	public GameObject timerObject;
 	public float Timer;
 	public static float TimerDown;
@@ -59,16 +59,16 @@ public class HeadOfChiromancy : MonoBehaviour {
 			}
 			for (int i = 0; i <= 5; i++) {
 					if (!line [i].GetComponent<ChiromancyLine> ().complite) {
-							complite1 = false;
+							allLinesDone = false;
 							break;
 					}
 			}
-			if (complite1) {
+			if (allLinesDone) {
 					compliteChiromancy = true;
 					win ();
 					Debug.Log ("WinAll");
 			} else
-					complite1 = true;
+					allLinesDone = true;
 			if (!timeOn && !compliteChiromancy) {
 					lose ();
 					Debug.Log ("Lose");

@@ -21,8 +21,8 @@ public class HeadVoodoo : MonoBehaviour
     public static float TimerDown;
     public GameObject timerObject;
     public GameObject canvasVoodoo;
-    private bool lose;
-    private bool turnOn;
+    private bool lost;
+    private bool allTargetsHit;
 
     // Start is called before the first frame update
     void Start()
@@ -39,16 +39,16 @@ public class HeadVoodoo : MonoBehaviour
         countOfVoodoo = Random.Range(2, 6);
         for(int j = 1; j <= countOfVoodoo; j++)
         {
-            bool x = true;
+            bool searching = true;
             // Redraws until a still-disabled zone turns up; needs at least countOfVoodoo disabled
             // zones among the six or it never ends.
-            while (x)
+            while (searching)
             {
                 int i = Random.Range(0, 6);
                 if (zoneGen[i].GetComponent<VooduGeneration>().enabled == false)
                 {
                     zoneGen[i].GetComponent<VooduGeneration>().enabled = true;
-                    x = false;
+                    searching = false;
                 }
             }
         }
@@ -67,7 +67,7 @@ public class HeadVoodoo : MonoBehaviour
         destroyObj = true;
         Destroy(gameObject);
     }
-    private void loser()
+    private void lose()
     {
         GameObject.Find("GameController").GetComponent<Controller>().Lose();
         timerObject.GetComponent<Canvas>().enabled = false;
@@ -79,7 +79,7 @@ public class HeadVoodoo : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if ((compliteVoodo == false) && (timeOn) && lose == false)
+        if ((compliteVoodo == false) && (timeOn) && lost == false)
         {
             if (TimerDown > 0)
             {
@@ -106,26 +106,26 @@ public class HeadVoodoo : MonoBehaviour
             {
                 if (arrayOfVoodoo[i] == 0)
                 {
-                    turnOn = false;
+                    allTargetsHit = false;
                     break;
                 }
             }
-            if (turnOn)
+            if (allTargetsHit)
             {
                 Debug.Log("Win");
                 compliteVoodo = true;
                 win();
             } else
             {
-                turnOn = true;
+                allTargetsHit = true;
             }
 
             //проигрыш 
             if (((timeOn == false) || (countOfIgls <= 0)) && (compliteVoodo == false))
             {
                 Debug.Log("Lose");
-                lose = true;
-                loser();
+                lost = true;
+                lose();
             }
         }
     }
